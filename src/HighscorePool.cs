@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Serializable pool of highscore markers.
+/// </summary>
+[Serializable]
+public class HighscorePool : Pool<HighscoreObject>
+{
+}
