@@ -53,8 +53,8 @@ public class HUDObject : MonoBehaviour
 			m_AudioSource.Play();
 		}
 		
-		m_Rigidbody.AddForce(torque * Random.insideUnitSphere, ForceMode.Impulse);
-		m_Rigidbody.AddTorque(force * Random.insideUnitSphere, ForceMode.Impulse);
+		m_Rigidbody.AddForce(force * Random.insideUnitSphere, ForceMode.Impulse);
+		m_Rigidbody.AddTorque(torque * Random.insideUnitSphere, ForceMode.Impulse);
 	}
 	
 	private void OnDisable()

@@ -38,6 +38,11 @@ public class Settings : MonoBehaviour
         Singleton<Monster>.instance.Punch();
     }
     
+    private void OnSwipe(SwipeGesture gesture)
+    {
+        ProcessMove(gesture.Direction);
+    }
+    
     private void ProcessMove (FingerGestures.SwipeDirection direction)
     {
         if (m_Paused)
