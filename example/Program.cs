@@ -7,6 +7,7 @@ using UnityEngine.UI;
 // dotnet run --project example [prefs-file]: starts the game, then reads commands from standard input, one a
 // line (wait SECONDS, tap X Y, tapui X Y, swipe X1 Y1 X2 Y2, press BUTTON, quit), with a status line after each.
 Scenes.Start(args.Length > 0 ? args[0] : null);
+Console.WriteLine("headline: " + Scenes.Headline.GetComponent<Text>().text + " | marker: " + Scenes.Marker.bestHigh.text + " " + Scenes.Marker.highscore.text);
 Status();
 string line;
 while ((line = Console.ReadLine()) != null)
@@ -70,6 +71,6 @@ static void Status()
 {
 	Monster m = Monster.instance;
 	string panels = string.Join(",", Scenes.Panels.Where(p => p.activeInHierarchy).Select(p => p.name));
-	Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "> time {0:0.00} floor {1} health {2} coins {3} (bank {4}) side {5} dead {6} best {7} panels {8}",
-		Time.time, m.m_LastCachedFloor, m.m_Health, m.m_Coins, PlayerPrefs.GetInt("Coins", 0), m.side, m.m_Dead, PlayerPrefs.GetInt("MaxScore", 0), panels));
+	Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "> time {0:0.00} floor {1} health {2} coins {3} (bank {4}) side {5} dead {6} best {7} crown {8} panels {9}",
+		Time.time, m.m_LastCachedFloor, m.m_Health, m.m_Coins, PlayerPrefs.GetInt("Coins", 0), m.side, m.m_Dead, PlayerPrefs.GetInt("MaxScore", 0), m.m_Crown.gameObject.activeSelf, panels));
 }

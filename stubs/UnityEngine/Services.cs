@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { s_Values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { object v; return s_Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { s_Values[key] = value; }
-		public static void DeleteAll() { s_Values.Clear(); }
 
 		public static void Save()
 		{
