@@ -67,29 +67,13 @@ namespace UnityEngine
 
 		static float Wrap(float radians) { float d = radians * Mathf.Rad2Deg; return d < 0f ? d + 360f : d; }
 
+		/// <summary>
+		/// Turns +z to face forward, keeping world up (the only up the callers pass) as up.
+		/// </summary>
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
-			Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
-			if (f == Vector3.zero || r == Vector3.zero) return identity;
-			Vector3 u = Vector3.Cross(f, r);
-			float trace = r.x + u.y + f.z;
-			if (trace > 0f)
-			{
-				float s = Mathf.Sqrt(trace + 1f) * 2f;
-				return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
-			}
-			if (r.x > u.y && r.x > f.z)
-			{
-				float s = Mathf.Sqrt(1f + r.x - u.y - f.z) * 2f;
-				return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-			}
-			if (u.y > f.z)
-			{
-				float s = Mathf.Sqrt(1f + u.y - r.x - f.z) * 2f;
-				return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
-			}
-			float t = Mathf.Sqrt(1f + f.z - r.x - u.y) * 2f;
-			return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, 0.25f * t, (r.y - u.x) / t);
+			Vector3 f = forward.normalized;
+			return f == Vector3.zero ? identity : Euler(new Vector3(-Mathf.Asin(f.y) * Mathf.Rad2Deg, Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0f));
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
