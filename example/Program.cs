@@ -6,7 +6,8 @@ using UnityEngine.UI;
 
 // dotnet run --project example [prefs-file]: starts the game, then reads commands from standard input, one a
 // line (wait SECONDS, tap X Y, tapui X Y, swipe X1 Y1 X2 Y2, press BUTTON, quit), with a status line after each.
-Scenes.Start(args.Length > 0 ? args[0] : null);
+// The engine seeds Random differently on each launch.
+Scenes.Start(args.Length > 0 ? args[0] : null, Environment.TickCount);
 Console.WriteLine("headline: " + Scenes.Headline.GetComponent<Text>().text + " | marker: " + Scenes.Marker.bestHigh.text + " " + Scenes.Marker.highscore.text);
 Status();
 string line;
@@ -72,5 +73,13 @@ static void Status()
 	Monster m = Monster.instance;
 	string panels = string.Join(",", Scenes.Panels.Where(p => p.activeInHierarchy).Select(p => p.name));
 	Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "> time {0:0.00} floor {1} health {2} coins {3} (bank {4}) side {5} dead {6} best {7} crown {8} panels {9}",
-		Time.time, m.m_LastCachedFloor, m.m_Health, m.m_Coins, PlayerPrefs.GetInt("Coins", 0), m.side, m.m_Dead, PlayerPrefs.GetInt("MaxScore", 0), m.m_Crown.gameObject.activeSelf, panels));
+		Time.time, m.m_LastCachedFloor, m.m_Health, m.m_Coins, PlayerPrefs.GetInt("Coins", 0), m.side, m.m_Dead, PlayerPrefs.GetInt("MaxScore", 0), m.m_Crown.gameObject.activeSelf, panels)
+		+ " sound " + (Scenes.Music.mute ? "off" : "on"));
+	PreviewManager pm = PreviewManager.instance;
+	if (Scenes.Characters.activeInHierarchy)
+	{
+		Button b = new[] { pm.buy, pm.buyInApp, pm.play }.First(x => x.gameObject.activeSelf);
+		Console.WriteLine("  character " + pm.text.text + " coins " + pm.coins.text + " count " + pm.monsters.text + " button " + b.name
+			+ (b == pm.buy ? " " + pm.buyText.text : "") + (b.interactable ? "" : " (not interactable)"));
+	}
 }

@@ -27,14 +27,17 @@ public static class Scenes
 	public static ParticleLayer ParticleLayer;
 	public static GameObject Menu, Hud, Paused, Message, Preloader, Characters;
 	public static GameObject[] Panels;
+	public static AudioSource Music;
 	public static List<Button> Buttons = new List<Button>();
 
 	/// <summary>
 	/// Starts as the player would: Loader scene, sign-in, the "Game" level, then the logo's animation events.
+	/// The engine's Random starts from the seed (fixed for the tests).
 	/// </summary>
-	public static void Start(string prefsFile = null)
+	public static void Start(string prefsFile = null, int seed = 0)
 	{
 		Host.Reset();
+		Random.s_Random = new System.Random(seed);
 		if (prefsFile != null)
 			Host.LoadPrefs(prefsFile);
 		Host.AddLevel("Game", Game);
@@ -160,7 +163,8 @@ public static class Scenes
 		uiCamera.orthographic = true;
 		uiCamera.orthographicSize = 6.4f;
 		var audio = Add<GameAudio>("GameAudio", null);
-		Set(audio, "m_MenuMusic", Add<AudioSource>("MenuMusic", audio.transform), "m_GameMusic", Add<AudioSource>("GameMusic", audio.transform),
+		Music = Add<AudioSource>("MenuMusic", audio.transform);
+		Set(audio, "m_MenuMusic", Music, "m_GameMusic", Add<AudioSource>("GameMusic", audio.transform),
 			"m_GameOverSound", Add<AudioSource>("GameOver", audio.transform));
 		Add<Settings>("Settings", null).gameObject.AddComponent<FingerGestures>();
 
