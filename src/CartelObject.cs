@@ -49,7 +49,7 @@ public class CartelObject : MonoBehaviour {
             if (!m_Rigidbody.isKinematic) {
                 m_Rigidbody.velocity = Vector3.zero;
                 m_Rigidbody.angularVelocity = Vector3.zero;
-                m_Rigidbody.isKinematic = false;
+                m_Rigidbody.isKinematic = true;
             }
             m_Rigidbody.useGravity = false;
         }

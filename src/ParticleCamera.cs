@@ -20,4 +20,9 @@ public class ParticleCamera : MonoBehaviour {
 
 		camera.targetTexture = _renderTexture;
 	}
+
+	void OnDestroy ()
+	{
+		Destroy(_renderTexture);
+	}
 }

@@ -39,15 +39,17 @@ public class People : MonoBehaviour
 
         Monster.instance.Heal(heal, m_Transform.position);
 		
-		m_EffectInstance = Pool<DeadEffect>.instance.New();
+		DeadEffect effect = Pool<DeadEffect>.instance.New();
 
-		m_EffectInstance.m_Transform.position = m_ParticlesPivot.position;
-		m_EffectInstance.m_Transform.rotation = m_ParticlesPivot.rotation;
-		m_EffectInstance.m_Transform.localScale = m_ParticlesPivot.localScale;
+		effect.m_Transform.position = m_ParticlesPivot.position;
+		effect.m_Transform.rotation = m_ParticlesPivot.rotation;
+		effect.m_Transform.localScale = m_ParticlesPivot.localScale;
 
         Monster.instance.IncrementPunch(this);
 
 		gameObject.SetActive(false);
+		// Kept only after this person is disabled, so the effect plays on; the next OnDisable stores it.
+		m_EffectInstance = effect;
 	}
 	
 	protected virtual void OnEnable()

@@ -66,7 +66,8 @@ public class Preview : MonoBehaviour
     {
 		if (instance)
 		{
-			// Only one displayed copy per preview exists at a time.
+			// Only one displayed copy per preview exists at a time; its own material copy goes with it.
+			Destroy(monsterRenderer.material);
 			DestroyImmediate(instance.gameObject);
 		}
 		
@@ -119,6 +120,7 @@ public class Preview : MonoBehaviour
     {
         if (instance)
         {
+            Destroy(monsterRenderer.material);
             DestroyImmediate(instance.gameObject);
         }
     }

@@ -75,6 +75,7 @@ public class PlayTests : IDisposable
 		Assert.True(Scenes.Person.gameObject.activeSelf);
 		Scenes.Tap(360, 640);
 		Assert.False(Scenes.Person.gameObject.activeSelf || Scenes.Police.gameObject.activeSelf);
+		Assert.Equal(2, Pool<DeadEffect>.instance.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 		Assert.Equal(80, m.m_Health);
 		Assert.Equal(5, m.m_Coins);
 		Assert.False(GameCamera.instance.m_Camera.transform.localPosition == Vector3.zero);
@@ -285,5 +286,8 @@ public class PlayTests : IDisposable
 		m.transform.position = new Vector3(-1.5f, 37, 0);
 		Host.Run(.5f);
 		Assert.True(o.GetComponent<Collider>().isTrigger && !b.isKinematic && b.useGravity && !m.m_Dead);
+		o.SetActive(false);
+		o.SetActive(true);
+		Assert.True(b.isKinematic && !b.useGravity && b.velocity == Vector3.zero && !o.GetComponent<Collider>().isTrigger);
 	}
 }
