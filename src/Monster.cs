@@ -196,9 +196,9 @@ public class Monster : Singleton<Monster>
 				 
 		var item = Pool<Coin>.instance.New();
         item.SetCoinMaterial(specialCoin);
-		Vector3 wsp = Singleton<GameCamera>.instance.m_Camera.WorldToScreenPoint(position);
-		Vector3 ntr = Interface.s_Instance.m_UiCamera.ScreenToWorldPoint(wsp);
-		item.m_HudObject.m_Transform.position = ntr;
+		Vector3 screenPoint = Singleton<GameCamera>.instance.m_Camera.WorldToScreenPoint(position);
+		Vector3 hudPoint = Interface.s_Instance.m_UiCamera.ScreenToWorldPoint(screenPoint);
+		item.m_HudObject.m_Transform.position = hudPoint;
 		item.m_HudObject.m_DeadTime += m_HudObjectAmount*0.1f;
 		m_HudObjectAmount++;
 	}
@@ -213,9 +213,9 @@ public class Monster : Singleton<Monster>
         {
 		    var item = Pool<Coin>.instance.New();
             item.SetCoinMaterial(specialCoin);
-            Vector3 wsp = Singleton<GameCamera>.instance.m_Camera.WorldToScreenPoint(position);
-            Vector3 ntr = Interface.s_Instance.m_UiCamera.ScreenToWorldPoint(wsp);
-            item.m_HudObject.m_Transform.position = ntr;
+            Vector3 screenPoint = Singleton<GameCamera>.instance.m_Camera.WorldToScreenPoint(position);
+            Vector3 hudPoint = Interface.s_Instance.m_UiCamera.ScreenToWorldPoint(screenPoint);
+            item.m_HudObject.m_Transform.position = hudPoint;
             item.m_HudObject.m_DeadTime += (m_HudObjectAmount+i)*0.1f;
         }
 		m_HudObjectAmount+=len;
@@ -273,7 +273,7 @@ public class Monster : Singleton<Monster>
             m_specialMonster = IsSpecialCharacter();
 			// Punch sets this to true. The no-punch achievement is earned only if it is still
 			// false at 50 floors.
-			m_reach50NoPunch = false; 
+			m_Punched = false; 
 
             if (m_specialMonster)
                 m_RainbowEffect.Play();
@@ -336,11 +336,11 @@ public class Monster : Singleton<Monster>
 		}
 	}
 
-    private Vector3 fp;
-	private Vector3 lp;
+    private Vector3 m_FirstPoint;
+	private Vector3 m_LastPoint;
     private int m_policePunched = 0;
     private int m_militariesPunched = 0;
-    private bool m_reach50NoPunch = false;
+    private bool m_Punched = false;
 
 	void Update ()
 	{
@@ -383,35 +383,35 @@ public class Monster : Singleton<Monster>
 				    if (touch.phase == TouchPhase.Began)
 				    {
 				        //save began touch 2d point
-				        fp = (Vector3)touch.position;
-				        lp = (Vector3)touch.position;
+				        m_FirstPoint = (Vector3)touch.position;
+				        m_LastPoint = (Vector3)touch.position;
 				    }
 
 				    if (touch.phase == TouchPhase.Moved)
 				    {
-				        lp = (Vector3)touch.position;
+				        m_LastPoint = (Vector3)touch.position;
 
 				        // A drag counts past 75 pixels on either axis, and only mostly horizontal
 				        // drags swap sides. Example: 80 px right and 30 px up gives Swap(Right).
-				        if (Mathf.Abs(lp.x - fp.x) > dragDistance ||
-				            Mathf.Abs(lp.y - fp.y) > dragDistance)
+				        if (Mathf.Abs(m_LastPoint.x - m_FirstPoint.x) > dragDistance ||
+				            Mathf.Abs(m_LastPoint.y - m_FirstPoint.y) > dragDistance)
 				        {
 				            //It's a drag
 				            //check if the drag is vertical or horizontal
-				            if (Mathf.Abs(lp.x - fp.x) > Mathf.Abs(lp.y - fp.y))
+				            if (Mathf.Abs(m_LastPoint.x - m_FirstPoint.x) > Mathf.Abs(m_LastPoint.y - m_FirstPoint.y))
 				            {
 				                //If the horizontal movement is greater than the vertical movement...
-				                if (lp.x > fp.x) //If the movement was to the right)
+				                if (m_LastPoint.x > m_FirstPoint.x) //If the movement was to the right)
 				                {
 				                    // Resetting the start point lets one long drag trigger a
 				                    // further swap after another 75 px.
-				                    fp = lp = touch.position; //With this, we allow multi-jumps
+				                    m_FirstPoint = m_LastPoint = touch.position; //With this, we allow multi-jumps
 				                    Swap(Side.Right);
 				                }
 				                else
 				                {
 				                    //Else go left
-				                    fp = lp = touch.position; //With this, we allow multi-jumps
+				                    m_FirstPoint = m_LastPoint = touch.position; //With this, we allow multi-jumps
 				                    Swap(Side.Left);
 				                }
 				            }
@@ -421,23 +421,23 @@ public class Monster : Singleton<Monster>
 				    // the final frame.
 				    if (touch.phase == TouchPhase.Ended)
 				    {
-				        if (Mathf.Abs(lp.x - fp.x) > dragDistance ||
-				            Mathf.Abs(lp.y - fp.y) > dragDistance)
+				        if (Mathf.Abs(m_LastPoint.x - m_FirstPoint.x) > dragDistance ||
+				            Mathf.Abs(m_LastPoint.y - m_FirstPoint.y) > dragDistance)
 				        {
 				            //It's a drag
 				            //check if the drag is vertical or horizontal
-				            if (Mathf.Abs(lp.x - fp.x) > Mathf.Abs(lp.y - fp.y))
+				            if (Mathf.Abs(m_LastPoint.x - m_FirstPoint.x) > Mathf.Abs(m_LastPoint.y - m_FirstPoint.y))
 				            {
 				                //If the horizontal movement is greater than the vertical movement...
-				                if (lp.x > fp.x) //If the movement was to the right)
+				                if (m_LastPoint.x > m_FirstPoint.x) //If the movement was to the right)
 				                {
-				                    fp = lp = touch.position; //With this, we allow multi-jumps
+				                    m_FirstPoint = m_LastPoint = touch.position; //With this, we allow multi-jumps
 				                    Swap(Side.Right);
 				                }
 				                else
 				                {
 				                    //Else go left
-				                    fp = lp = touch.position; //With this, we allow multi-jumps
+				                    m_FirstPoint = m_LastPoint = touch.position; //With this, we allow multi-jumps
 				                    Swap(Side.Left);
 				                }
 				            }
@@ -565,7 +565,7 @@ public class Monster : Singleton<Monster>
 			PlayerPrefs.Save();	
 
 			bool reach50NoPunch = false;
-			if(!m_reach50NoPunch && currentFloor >= 50)
+			if(!m_Punched && currentFloor >= 50)
 				reach50NoPunch = true;
 
 			if(SocialManager.s_Instance != null) {
@@ -601,7 +601,7 @@ public class Monster : Singleton<Monster>
 		{
 			m_Animator.SetTrigger("Punch");
 			m_Puncher.Punch();
-			m_reach50NoPunch = true;
+			m_Punched = true;
 		}
 	}
 	
@@ -666,9 +666,9 @@ public class Monster : Singleton<Monster>
 			// Up to 10 hearts, staggered 0.05s apart after any HUD objects already spawned this
 			// frame.
 			Heart newHeart = Pool<Heart>.instance.New();
-			Vector3 wsp = Singleton<GameCamera>.instance.m_Camera.WorldToScreenPoint(position);
-			Vector3 ntr = Interface.s_Instance.m_UiCamera.ScreenToWorldPoint(wsp);
-			newHeart.m_HudObject.m_Transform.position = ntr;
+			Vector3 screenPoint = Singleton<GameCamera>.instance.m_Camera.WorldToScreenPoint(position);
+			Vector3 hudPoint = Interface.s_Instance.m_UiCamera.ScreenToWorldPoint(screenPoint);
+			newHeart.m_HudObject.m_Transform.position = hudPoint;
 			newHeart.m_HudObject.m_DeadTime += (m_HudObjectAmount+i)*0.05f;
 		}		
 		m_HudObjectAmount+=len;

@@ -25,7 +25,7 @@ public class Police : People
 
     public int coins;
 
-    private float m_UpdateFrequency2;
+    private float m_RandomFrequency;
 
     public int shots;
 
@@ -36,7 +36,7 @@ public class Police : People
         this.m_LastUpdate = Time.time;
         // Randomised interval is between 20% and 100% of m_UpdateFrequency, e.g. 2s gives 0.4s to
         // 2s, so officers don't fire in lockstep.
-        this.m_UpdateFrequency2 = this.m_UpdateFrequency * Mathf.Clamp(Random.value, 0.2f, 1f);
+        this.m_RandomFrequency = this.m_UpdateFrequency * Mathf.Clamp(Random.value, 0.2f, 1f);
     }
 
     public bool isVisible
@@ -59,15 +59,15 @@ public class Police : People
         }
         // A zero interval, from m_UpdateFrequency of 0, turns this officer off entirely, including
         // arm aiming.
-        if (this.m_UpdateFrequency2 == 0f)
+        if (this.m_RandomFrequency == 0f)
         {
             return;
         }
         this.ArmLookAt();
-        if (Time.time - this.m_LastUpdate > this.m_UpdateFrequency2)
+        if (Time.time - this.m_LastUpdate > this.m_RandomFrequency)
         {
             // A new random interval is drawn every cycle, whether or not a shot is fired.
-            this.m_UpdateFrequency2 = this.m_UpdateFrequency * Mathf.Clamp(Random.value, 0.2f, 1f);
+            this.m_RandomFrequency = this.m_UpdateFrequency * Mathf.Clamp(Random.value, 0.2f, 1f);
             // Off-screen officers skip the burst but still reset the timer.
             if (this.isVisible)
             {
@@ -79,11 +79,11 @@ public class Police : People
 
     protected virtual void ArmLookAt()
     {
-        Vector3 vector = Singleton<Monster>.instance.m_ShootPivot.position - this.m_Hand.position;
+        Vector3 toTarget = Singleton<Monster>.instance.m_ShootPivot.position - this.m_Hand.position;
         // Flattening z keeps the arm rotating in the screen plane only.
-        vector.z = 0f;
+        toTarget.z = 0f;
         // Eases toward the target at a rate of 3 per second instead of snapping.
-        this.m_Hand.rotation = Quaternion.Lerp(this.m_Hand.rotation, Quaternion.LookRotation(vector, Vector3.up), 3f * Time.smoothDeltaTime);
+        this.m_Hand.rotation = Quaternion.Lerp(this.m_Hand.rotation, Quaternion.LookRotation(toTarget, Vector3.up), 3f * Time.smoothDeltaTime);
     }
 
     /// <summary>

@@ -42,12 +42,12 @@ public class Prop
     {
         if (this.m_GameObject)
         {
-            Renderer rderer = m_GameObject.GetComponent<Renderer>();
+            Renderer renderer = m_GameObject.GetComponent<Renderer>();
 
-            if (rderer)
+            if (renderer)
             {
                 // Restores the normal material in case the highscore marker swapped it.
-                rderer.material = m_NormalMaterial;
+                renderer.material = m_NormalMaterial;
             }
 
             this.m_GameObject.SetActive(false);
@@ -59,11 +59,11 @@ public class Prop
     	if (this.m_GameObject)
         {
         	this.m_GameObject.SetActive(true);
-            Renderer rderer = m_GameObject.GetComponent<Renderer>();
+            Renderer renderer = m_GameObject.GetComponent<Renderer>();
 
-            if (rderer)
+            if (renderer)
             {
-                rderer.material = m_HighscoreMaterial;
+                renderer.material = m_HighscoreMaterial;
             }
         }
     }

@@ -16,20 +16,20 @@ public class Puncher : MonoBehaviour
 
 	public void Punch()
 	{
-		bool flag = false;
+		bool hit = false;
 		for (int i = 0; i < this.m_Colliders.Length; i++)
 		{
 			// Center is added as a world offset, ignoring rotation and scale, so it matches only
 			// on unscaled, unrotated hands.
-			Collider[] array = Physics.OverlapSphere(this.m_Colliders[i].center + this.m_Colliders[i].transform.position, this.m_Colliders[i].radius, this.m_PunchMask.value);
-			for (int j = 0; j < array.Length; j++)
+			Collider[] hits = Physics.OverlapSphere(this.m_Colliders[i].center + this.m_Colliders[i].transform.position, this.m_Colliders[i].radius, this.m_PunchMask.value);
+			for (int j = 0; j < hits.Length; j++)
 			{
-				flag = true;
-				array[j].gameObject.SendMessage("Break", SendMessageOptions.DontRequireReceiver);
+				hit = true;
+				hits[j].gameObject.SendMessage("Break", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		// Sound and shake play once per punch, however many objects were hit.
-		if (flag)
+		if (hit)
 		{
 			this.m_PunchSource.Play();
 			GameCamera.instance.Shake();
