@@ -76,7 +76,7 @@ public class HUDObject : MonoBehaviour
 		if(Time.time > m_DeadTime)
 		{
 			// Pushed far into the future so the fly-away tween starts once per activation.
-			m_DeadTime = 2147483647f;
+			m_DeadTime = int.MaxValue;
 			if(m_Tween != null)
 			{
 				m_Tween.complete();

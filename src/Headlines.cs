@@ -22,7 +22,7 @@ public class Headlines : MonoBehaviour
         {
             languageId = LANG_ID_ES;
             // Any Spanish locale other than es_ES falls back to the Latin American file.
-            if (Core.Native.GetCurrentLocale() != ("es_ES"))
+            if (Core.Native.GetCurrentLocale() != "es_ES")
             {
                 // Latin american spanish
                 languageId = LANG_ID_LATAM;

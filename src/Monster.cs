@@ -383,13 +383,13 @@ public class Monster : Singleton<Monster>
 				    if (touch.phase == TouchPhase.Began)
 				    {
 				        //save began touch 2d point
-				        m_FirstPoint = (Vector3)touch.position;
-				        m_LastPoint = (Vector3)touch.position;
+				        m_FirstPoint = touch.position;
+				        m_LastPoint = touch.position;
 				    }
 
 				    if (touch.phase == TouchPhase.Moved)
 				    {
-				        m_LastPoint = (Vector3)touch.position;
+				        m_LastPoint = touch.position;
 
 				        // A drag counts past 75 pixels on either axis, and only mostly horizontal
 				        // drags swap sides. Example: 80 px right and 30 px up gives Swap(Right).

@@ -39,14 +39,14 @@ public class Pool<T> : Singleton<Pool<T>> where T : Component
     public T New()
     {
         // An empty pool falls back to instantiating a fresh copy, so New does not run out.
-        T result = (T)((object)null);
+        T result = null;
         if (this.m_Pool.Count > 0)
         {
             result = this.m_Pool.Pop();
         }
         else
         {
-            result = (UnityEngine.Object.Instantiate(this.m_Object) as T);
+            result = UnityEngine.Object.Instantiate(this.m_Object) as T;
         }
         if (result)
         {
