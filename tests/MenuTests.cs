@@ -21,6 +21,7 @@ public class MenuTests
 		File.WriteAllText(f, "Coins\ti\t300\nUnlocked\ts\tleprechaun");
 		Scenes.Start(f);
 		Press("Characters");
+		Host.Step();
 		var pm = PreviewManager.instance;
 		Assert.True(Scenes.Characters.activeSelf);
 		Assert.Equal("MONSTER", pm.text.text);
@@ -28,6 +29,7 @@ public class MenuTests
 		Assert.Equal(1, Tint(pm.leftObject));
 		Assert.Equal(150 / 255f, Tint(pm.rightObject));
 		Press("Right");
+		Host.Step();
 		Assert.Equal("YETI", pm.text.text);
 		Press("Buy");
 		string p = File.ReadAllText(f);
